@@ -1,0 +1,13 @@
+namespace EZCameraShake
+{
+	/// <summary>
+	/// States of one camera shake over its life.
+	/// </summary>
+	public enum CameraShakeState : int
+	{
+		FadingIn,
+		FadingOut,
+		Sustained,
+		Inactive
+	}
+}
