@@ -234,8 +234,8 @@ public class MenuManager : MonoBehaviour {
     public void OpenConfirmation()
     {
         Audio.PlayOneShot(Buy);
-        // Price is indexed with carSelected here, whereas buyButton uses PlayerIndex - 1.
-        if( PlayerPrefs.GetInt("Points") >= Price[carSelected])
+        // Price is indexed by the viewed panel, as in buyButton.
+        if( PlayerPrefs.GetInt("Points") >= Price[PlayerIndex - 1])
         {
             if(carsBought + 1 >= PlayerIndex)
             {

@@ -71,6 +71,7 @@ public class StartMenuManager : MonoBehaviour
     public void Upgrade()
     {
         Audio.PlayOneShot(Click);
+        UpgradeMenuManager.SceneIndex = SceneManager.GetActiveScene().buildIndex;
 
         SceneManager.LoadScene("UpgradeScreen");
     }
