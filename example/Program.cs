@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
+using Random = UnityEngine.Random;
 
 /// <summary>
 /// Unity's player for the game: makes the prefabs, registers the seven scenes in build order, loads
@@ -29,6 +30,7 @@ public static partial class Game
     public static void Start()
     {
         PlayerLoop.Reset();
+        Random.InitState(1);
         MakePrefabs();
         var scenes = new (string, Action)[] { ("StartMenu", StartMenu), ("Main", Run), ("Menu", Garage), ("UpgradeScreen", UpgradeScreen), ("pickUp", PowerUps), ("BuyCoins", BuyCoins), ("Help", Help) };
         foreach (var (name, build) in scenes) PlayerLoop.AddScene(name, () => { pointer.Clear(); build(); });

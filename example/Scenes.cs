@@ -50,6 +50,7 @@ public static partial class Game
         missile.ExplosionEffect = Explosion;
         PlayerLoop.Prefab(Missile);
         Rocket = Body("GangRocket", "Enemy", 0.5f, 1);
+        Rocket.GetComponent<Rigidbody2D>().drag = 0;
         var rocket = Rocket.AddComponent<GangRocket>();
         rocket.speed = 9;
         rocket.ExplosionEffect = Explosion;
@@ -72,7 +73,9 @@ public static partial class Game
     static GameObject Pickup(string name, string tag)
     {
         GameObject go = Obj(name, null, tag);
-        go.AddComponent<BoxCollider2D>().isTrigger = true;
+        var box = go.AddComponent<BoxCollider2D>();
+        box.size = new Vector2(3, 3);
+        box.isTrigger = true;
         go.AddComponent<SpriteRenderer>();
         go.AddComponent<PickUp>().NotToHit = 1 << EdgeLayer;
         Hidden("Pointer", go).AddComponent<SpriteRenderer>();

@@ -31,6 +31,40 @@ static class Play
         PlayerLoop.Frame();
     }
 
+    public static CarMovement Run(params string[] commands)
+    {
+        Start();
+        return Drive(commands);
+    }
+
+    /// <summary>A run started from the start menu, with no enemies sent unless asked.</summary>
+    public static CarMovement Drive(params string[] commands)
+    {
+        Do("click Play", "click StartButton");
+        Find<TheSpawner>("Spawns").enabled = false;
+        var car = GameObject.FindGameObjectWithTag("Player").GetComponent<CarMovement>();
+        Do(commands);
+        return car;
+    }
+
+    /// <summary>Puts the named object where the target is, and lets the physics see it.</summary>
+    public static void Hit(string name, Component target)
+    {
+        GameObject.Find(name).transform.position = target.transform.position;
+        Do("wait 0.05");
+    }
+
+    /// <summary>Stops the car where it is: no thrust, no speed.</summary>
+    public static void Freeze(CarMovement car)
+    {
+        car.acc = 0;
+        car.GetComponent<Rigidbody2D>().velocity = default;
+    }
+
+    public static void Near(Vector3 expected, Vector3 actual, float within = 0.01f) =>
+        Assert.True((expected - actual).magnitude < within, $"expected {expected}, got {actual}");
+
+    public static GameManager Manager => Find<GameManager>("GameManager");
     public static string SceneName => SceneManager.GetActiveScene().name;
     public static int Points => PlayerPrefs.GetInt("Points");
     public static AudioSource Music => BgAudio.Instance.GetComponent<AudioSource>();
