@@ -35,12 +35,12 @@ public static partial class Game
         var scenes = new (string, Action)[] { ("StartMenu", StartMenu), ("Main", Run), ("Menu", Garage), ("UpgradeScreen", UpgradeScreen), ("pickUp", PowerUps), ("BuyCoins", BuyCoins), ("Help", Help) };
         foreach (var (name, build) in scenes) PlayerLoop.AddScene(name, () => { pointer.Clear(); build(); });
         SceneManager.LoadScene(0);
-        PlayerLoop.Run(2 / 60f);
+        PlayerLoop.Frame();
     }
 
     static T Find<T>(string name) where T : Component => Object.FindObjectsOfType<T>().FirstOrDefault(c => c.gameObject.name == name);
 
-    /// <summary>Carries out one command; each tap or key is followed by two frames, so that a scene it loads has started.</summary>
+    /// <summary>Carries out one command; each tap or key is followed by a frame.</summary>
     public static void Command(string line)
     {
         string[] words = line.Trim().Split(' ', 2);
@@ -76,7 +76,7 @@ public static partial class Game
         if (act == null) { Console.WriteLine($"nothing to {verb} named {name} here"); return; }
         try { act(); }
         catch (Exception e) { Console.Error.WriteLine(e); }
-        PlayerLoop.Run(2 / 60f);
+        PlayerLoop.Frame();
     }
 
     /// <summary>The screen: texts, controls, what is heard, then what is drawn and where.</summary>

@@ -23,7 +23,7 @@ namespace UnityEngine
         /// <summary>Copies the whole hierarchy into the active scene; references inside it point at the copies.</summary>
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation)
         {
-            var map = new Dictionary<object, object>();
+            var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
             GameObject copy = CopyTree(original, null, map);
             copy.name = original.name + "(Clone)";
             copy.transform.position = position;

@@ -45,6 +45,11 @@ namespace UnityEngine
             for (int i = (int)Math.Round(seconds * 60); i > 0; i--) Frame();
         }
 
+        /// <summary>
+        /// One frame: the ads' callbacks due, the fixed steps (each a FixedUpdate and a physics step)
+        /// for the scaled time gone by, Start, Update, coroutines, LateUpdate, then the due Destroys
+        /// and a pending scene load.
+        /// </summary>
         public static void Frame()
         {
             frame++;
@@ -71,12 +76,17 @@ namespace UnityEngine
             routines.RemoveAll(c => c.done);
             Broadcast("LateUpdate");
             keys.Clear();
+            DestroyDue();
+            if (pending >= 0) Load();
+        }
+
+        static void DestroyDue()
+        {
             foreach (var d in destroys.Where(d => d.at <= time + 1e-7).ToList())
             {
                 destroys.Remove(d);
                 Kill(d.obj);
             }
-            if (pending >= 0) Load();
         }
 
         /// <summary>Every object and prefab gone, PlayerPrefs empty, timeScale 1: a fresh start for a test.</summary>
@@ -93,6 +103,7 @@ namespace UnityEngine
             Advertisement.Result = ShowResult.Finished;
         }
 
+        /// <summary>Destroys all but the kept objects, builds the scene, then wakes and starts it.</summary>
         static void Load()
         {
             foreach (var go in objects.ToList()) if (!go.transform.root.gameObject.kept) Kill(go);
@@ -102,6 +113,8 @@ namespace UnityEngine
             scenes[scene].build();
             building = false;
             foreach (var go in objects.ToList()) Awaken(go);
+            Broadcast("Start");
+            DestroyDue();
         }
 
         static void Kill(GameObject root)
