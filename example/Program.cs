@@ -142,7 +142,7 @@ public static partial class Game
 
     static void On(string verb, GameObject control, Action call) => pointer[verb + " " + control.name] = (control, call);
 
-    static AudioClip Clip => new AudioClip { name = "click" };
+    static AudioClip Clip => new AudioClip();
 
     static AudioSource Audio(GameObject go) => go.AddComponent<AudioSource>();
 

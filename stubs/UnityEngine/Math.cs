@@ -116,7 +116,6 @@ namespace UnityEngine
 
         public static Color white => new Color(1, 1, 1);
         public static Color green => new Color(0, 1, 0);
-        public override string ToString() => $"({r:0.##}, {g:0.##}, {b:0.##})";
     }
 
     public struct LayerMask

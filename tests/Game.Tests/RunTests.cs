@@ -153,7 +153,9 @@ public class RunTests
             Assert.Equal(0.5f, Play.Find<Image>(name).color.r);
         }
         Assert.True(car.ShieldObj.activeSelf);
-        Play.Do("wait 15.1");
+        Play.Hit("Coin(Clone)", car);
+        Assert.Equal(20, Play.Manager.Score);
+        Play.Do("wait 15.05");
         Assert.True(Play.Find<Button>("Multiply").interactable);
         Play.Do("wait 5");
         Assert.Equal((6, 6), (car.acc, car.MaxSpeed));
