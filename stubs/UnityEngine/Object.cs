@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        public virtual string name { get; set; }
+        public string name;
         internal bool destroyed;
 
         internal virtual bool IsDestroyed => destroyed;
@@ -93,7 +93,6 @@ namespace UnityEngine
 
         public GameObject gameObject => this;
         public bool activeInHierarchy => activeSelf && !destroyed && !isPrefab && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
-        public bool CompareTag(string t) => tag == t;
 
         public void SetActive(bool value)
         {
@@ -121,9 +120,7 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         internal override bool IsDestroyed => gameObject == null;
-        public override string name { get => gameObject.name; set => gameObject.name = value; }
         public Transform transform => gameObject.transform;
-        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public bool CompareTag(string t) => gameObject.tag == t;
     }
