@@ -79,7 +79,7 @@ public static partial class Game
         PlayerLoop.Frame();
     }
 
-    /// <summary>The screen: texts, controls, what is heard, then what is drawn and where.</summary>
+    /// <summary>The screen: texts, controls, what is heard, where the camera looks, then what is drawn and where.</summary>
     static void Show()
     {
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
@@ -97,6 +97,7 @@ public static partial class Game
         foreach (var a in Object.FindObjectsOfType<AudioSource>().Where(a => a.enabled && a.isPlaying))
             Console.WriteLine($"  sound {a.gameObject.name}: volume {a.volume:0.##}, pitch {a.pitch:0.##}");
         foreach (var l in Object.FindObjectsOfType<AudioListener>()) Console.WriteLine($"  listener: {(l.enabled ? "on" : "off")}");
+        Console.WriteLine($"  camera at {(Vector2)Camera.main.transform.position}");
         foreach (var r in Object.FindObjectsOfType<Renderer>())
             Console.WriteLine($"  {r.gameObject.name}{(r is SpriteRenderer s && s.sprite != null ? " " + s.sprite.name : "")} at {(Vector2)r.transform.position}");
     }

@@ -86,8 +86,8 @@ public class CarMovement : MonoBehaviour
         }
 
         // The B key starts a boost only when the booster is full, and unlike Boost() it uses no
-        // stored booster and adds no speed.
-        if (currentBoosterFuel >= BoosterFuel && !isBoosting && Input.GetKeyDown(KeyCode.B)) { isBoosting = true; }
+        // stored booster.
+        if (currentBoosterFuel >= BoosterFuel && !isBoosting && Input.GetKeyDown(KeyCode.B)) { isBoosting = true; acc += BoostSpeed; MaxSpeed += BoostSpeed; gameManager.BoostActivator(false); }
         if (isBoosting)
         {
             // Drains at half rate, so a full tank of 10 lasts 20 seconds.

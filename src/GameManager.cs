@@ -146,6 +146,12 @@ public class GameManager : MonoBehaviour {
             Timer = Timer + Time.deltaTime;
         }
         
+        // Rolls over at 60 before secs is taken, so secs runs 0..59.
+        if (Timer >= 60)
+        {
+            mins++;
+            Timer = 0;
+        }
         // secs is the whole-second part of Timer and is shown unpadded, e.g. 1:7 rather than 1:07.
         secs = (int)Timer;
         // True on every frame during the tenth second of each minute, so the spawn interval is set
@@ -153,13 +159,6 @@ public class GameManager : MonoBehaviour {
         if (secs == 10)
         {
             SpawnerRef.StartTimeBtwSpawns = 2;
-        }
-        // Rolls over at 59 rather than 60, so each "minute" lasts about 59 s and secs never shows
-        // 59.
-        if (Timer >= 59)
-        {
-            mins++;
-            Timer = 0;
         }
 
         TimerText.text = "" + mins + ":" + secs.ToString("D");

@@ -25,7 +25,7 @@ public class UpgradeMenuManager : MonoBehaviour
 
 	void Start()
 	{
-		Index = 1;
+		Index = PlayerPrefs.GetInt("CarSelected", 1);
 		MessageBox.SetActive(false);
 
 
@@ -33,9 +33,8 @@ public class UpgradeMenuManager : MonoBehaviour
 		for (int i = 0; i < Panels.Length; i++)
 		{
 
-			// The panel of the car chosen earlier is shown first, but Index starts at 1, so Left
-			// and Right count from the first panel.
-			if (MenuManager.PlayerIndex - 1 == i)
+			// The panel of the chosen car is shown first, and Left and Right page on from it.
+			if (Index - 1 == i)
 			{
 				Panels[i].gameObject.SetActive(true);
 			}

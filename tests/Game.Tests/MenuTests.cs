@@ -164,14 +164,17 @@ public class MenuTests
     [Fact]
     public void J10_UpgradeScreenPagesAndReturnsWhereItWasOpened()
     {
-        Play.Start("click Garage", "click Upgrade");
+        Play.Start("click Upgrade");
         Assert.True(Play.Shown("UpgradePanel1"));
-        Play.Do("click Right");
-        Assert.True(Play.Shown("UpgradePanel2"));
-        Assert.False(Play.Shown("UpgradePanel1"));
+        Play.Do("key Escape");
+        Assert.Equal("StartMenu", Play.SceneName);
+        PlayerPrefs.SetInt("CarSelected", 3);
+        Play.Do("click Garage", "click Upgrade", "click Right");
+        Assert.True(Play.Shown("UpgradePanel4"));
+        Assert.False(Play.Shown("UpgradePanel3"));
         PlayerPrefs.SetInt("Points", 300);
-        Play.Do("click Left");
-        Assert.True(Play.Shown("UpgradePanel1"));
+        Play.Do("click Left", "wait 0.05");
+        Assert.True(Play.Shown("UpgradePanel3"));
         Assert.Equal("300", Play.Text("Points"));
         Play.Do("click BuyCoins", "click Back");
         Assert.Equal("UpgradeScreen", Play.SceneName);

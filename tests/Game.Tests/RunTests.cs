@@ -44,6 +44,17 @@ public class RunTests
     }
 
     [Fact]
+    public void TheTimersMinuteRollsOverAtSixtySeconds()
+    {
+        Play.Run("press Left");
+        Play.Manager.Timer = 59.4f;
+        Play.Do("wait 0.2");
+        Assert.Equal("0:59", Play.Text("Timer"));
+        Play.Do("wait 1");
+        Assert.Equal("1:0", Play.Text("Timer"));
+    }
+
+    [Fact]
     public void DifficultyRisesEveryThirtySecondsOneStepAFrameUpToThree()
     {
         Play.Run();
@@ -144,6 +155,7 @@ public class RunTests
         PlayerPrefs.SetInt("BoosterPU", 1);
         PlayerPrefs.SetInt("CoinsPU", 1);
         PlayerPrefs.SetInt("ShieldPU", 1);
+        PlayerPrefs.SetFloat("Car1fuel", 60);
         CarMovement car = Play.Drive("press Left", "click Boost", "click Multiply", "click Shield");
         Assert.Equal((10, 10), (car.acc, car.MaxSpeed));
         Assert.Equal((0, 0, 0), (PlayerPrefs.GetInt("BoosterPU"), PlayerPrefs.GetInt("CoinsPU"), PlayerPrefs.GetInt("ShieldPU")));
@@ -160,9 +172,12 @@ public class RunTests
         Play.Do("wait 5");
         Assert.Equal((6, 6), (car.acc, car.MaxSpeed));
         Assert.True(Play.Find<Button>("Boost").interactable);
-        Play.Do("key B");
-        Assert.True(car.isBoosting);
-        Assert.Equal(6, car.acc);
+        float speed = car.currentSpeed;
+        Play.Do("key B", "wait 2");
+        Assert.True(car.isBoosting && car.currentSpeed > speed);
+        Assert.False(Play.Find<Button>("Boost").interactable);
+        Play.Do("wait 18.05");
+        Assert.Equal((6, 6), (car.acc, car.MaxSpeed));
     }
 
     [Fact]
