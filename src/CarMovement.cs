@@ -224,7 +224,7 @@ public class CarMovement : MonoBehaviour
             gameManager.Audio.PlayOneShot(gameManager.Boom);
             GameObject explostion = Instantiate(Explosion, transform.position, Quaternion.identity);
             // The explosion object is removed 0.4 s before the end of its first clip.
-            Destroy(explostion, explostion.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0).Length - 0.4f);
+            Destroy(explostion, explostion.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length - 0.4f);
             gameManager.PlayerDead();
             gameObject.SetActive(false);
         }

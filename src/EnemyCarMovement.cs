@@ -23,7 +23,7 @@ public class EnemyCarMovement : MonoBehaviour
         // Each enemy counts itself into the spawner's total and counts itself out on destruction.
         SpawnManager.CarsInScene++;
         gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
-        target = GameObject.FindGameObjectWithTag("Player");
+        target = gameManager.currentPlayer;
         rb = GetComponent<Rigidbody2D>();
     }
 
@@ -73,7 +73,7 @@ public class EnemyCarMovement : MonoBehaviour
         EZCameraShake.CameraShaker.Instance.ShakeOnce(4.0f, 3f, 0.1f, 1.0f);
         GameObject explostion = Instantiate(ExplosionEffect, Col.collider.transform.position, Quaternion.identity);
         gameManager.Audio.PlayOneShot(gameManager.Boom);
-        Destroy(explostion, explostion.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0).Length - 0.4f);
+        Destroy(explostion, explostion.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length - 0.4f);
 
         // Only logs the bonus. Unlike EnemyMovement, it does not increase it.
         if (Col.gameObject.tag != "Player" && target.activeInHierarchy) 

@@ -22,7 +22,7 @@ public class EnemyMovement : MonoBehaviour
         SpawnManager = GameObject.Find("Spawns").GetComponent<TheSpawner>();
         SpawnManager.CarsInScene++;
         gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
-        target = GameObject.FindGameObjectWithTag("Player");
+        target = gameManager.currentPlayer;
         Rb = GetComponent<Rigidbody2D>();
         timeToDie = 10;
 

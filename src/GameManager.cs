@@ -330,8 +330,9 @@ public class GameManager : MonoBehaviour {
 
     IEnumerator WaitForAnim()
     {
-        // Waits for the length of the state currently playing on layer 0, read right after Play is
-        // called.
+        // Waits a frame, so the Animator has switched to the state Play asked for, then for that
+        // state's length on layer 0.
+        yield return null;
         yield return new WaitForSeconds(StartButton.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         ReadyPanel.SetActive(false);
     }

@@ -19,10 +19,11 @@ public class GangRocket : MonoBehaviour
     // Use this for initialization
     private void Start()
     {
-        // Needs an object named GameManager and one tagged Player in the scene.
+        // Needs an object named GameManager in the scene. Its player is the target even once inactive,
+        // which a lookup by tag would not find.
         gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
         
-        target = GameObject.FindGameObjectWithTag("Player");
+        target = gameManager.currentPlayer;
         Rb = GetComponent<Rigidbody2D>();
         // Lifetime in seconds, counted down in Update.
         timeToDie = 7f;

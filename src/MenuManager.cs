@@ -142,7 +142,7 @@ public class MenuManager : MonoBehaviour {
         // Unlocks the next car in order, then selects it by making PlayerIndex equal the new owned
         // count.
         isLocked[carsBought] = true;        
-        BuyInfo[carsBought].text = "$" + Price[carsBought];
+        BuyInfo[carsBought].text = "OWNED";
         carsBought++;
         PlayerPrefs.SetInt("CarsBought", carsBought);
         PlayerIndex = carsBought;

@@ -10,8 +10,8 @@ public class ShakeOnTrigger : MonoBehaviour
         _shakeInstance = CameraShaker.Instance.StartShake(2f, 15f, 2f);
         // Faded out at once so the shake stays silent until the player enters.
         _shakeInstance.StartFadeOut(0f);
-        //Destroy after fade out
-        _shakeInstance.DeleteOnInactive = true;
+        // Kept after fade out, so the player can fade it in again on each entry.
+        _shakeInstance.DeleteOnInactive = false;
     }
 
     void OnTriggerEnter(Collider c)

@@ -85,7 +85,15 @@ namespace UnityEngine
         public float length;
     }
 
-    public struct AnimatorClipInfo { }
+    public class AnimationClip
+    {
+        public float length;
+    }
+
+    public struct AnimatorClipInfo
+    {
+        public AnimationClip clip;
+    }
 
     public class Animator : Behaviour
     {
@@ -106,6 +114,7 @@ namespace UnityEngine
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { length = state == null ? 0 : lengths[state] };
         /// <summary>One entry per clip of the current state: each state here holds one clip.</summary>
-        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) => new AnimatorClipInfo[state == null ? 0 : 1];
+        public AnimatorClipInfo[] GetCurrentAnimatorClipInfo(int layer) =>
+            state == null ? new AnimatorClipInfo[0] : new[] { new AnimatorClipInfo { clip = new AnimationClip { length = lengths[state] } } };
     }
 }

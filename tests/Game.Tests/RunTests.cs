@@ -204,11 +204,16 @@ public class RunTests
     public void J23_AnyOtherCrashOrLeavingTheGroundExplodesTheCarAndShakesTheCamera()
     {
         CarMovement car = Play.Run("wait 0.5");
+        Game.Explosion.GetComponent<Animator>().AddState("Boom", 2);
         Transform cam = Camera.main.transform;
         Play.Hit("NewTarget", car);
         Assert.False(car.gameObject.activeSelf);
         Assert.True(Play.Shown("Explosion(Clone)"));
         Assert.NotEqual(new Vector3(0, 0, -10), cam.localPosition);
+        Play.Do("wait 1.4");
+        Assert.True(Play.Shown("Explosion(Clone)"));
+        Play.Do("wait 0.2");
+        Assert.False(Play.Shown("Explosion(Clone)"));
         car = Play.Run("wait 8");
         Assert.False(car.gameObject.activeSelf);
         Assert.True(Play.Shown("GameOverPanel"));
@@ -324,6 +329,7 @@ public class RunTests
     {
         CarMovement car = Play.Run("wait 0.5");
         Play.Freeze(car);
+        Game.Explosion.GetComponent<Animator>().AddState("Boom", 2);
         TheSpawner spawner = Play.Find<TheSpawner>("Spawns");
         var enemy = Spawn(Game.EnemyCar, car, 8, 8).GetComponent<EnemyCarMovement>();
         Play.Do("wait 0.05");
@@ -332,7 +338,12 @@ public class RunTests
         Assert.True(enemy == null);
         Assert.Equal("2", Play.Text("ArmourCount"));
         Assert.Equal(0, spawner.CarsInScene);
+        Play.Do("wait 1");
         Assert.True(Play.Shown("Explosion(Clone)"));
+        Play.Hit("NewTarget", car);
+        var late = Spawn(Game.EnemyCar, car, 8, 8).GetComponent<Rigidbody2D>();
+        Play.Do("wait 0.1");
+        Assert.True(late.velocity.magnitude > 0);
     }
 
     [Fact]
@@ -350,6 +361,10 @@ public class RunTests
         Play.Do("wait 0.05");
         Assert.Equal(1, Play.Manager.bonus);
         Assert.Equal(1, Play.Find<TheSpawner>("Spawns").CarsInScene);
+        Play.Hit("NewTarget", car);
+        var late = Spawn(Game.Missile, car, 10, 0).GetComponent<Rigidbody2D>();
+        Play.Do("wait 0.05");
+        Assert.Equal(5, late.velocity.magnitude, 3);
     }
 
     [Fact]
@@ -365,6 +380,10 @@ public class RunTests
         Spawn(Game.EnemyCar, other.transform, 0, 0);
         Play.Do("wait 0.05");
         Assert.Equal(1, Play.Manager.bonus);
+        Play.Hit("NewTarget", car);
+        var late = Spawn(Game.Rocket, car, 20, 0).GetComponent<Rigidbody2D>();
+        Play.Do("wait 0.05");
+        Assert.Equal(9, late.velocity.magnitude, 3);
     }
 
     [Fact]
@@ -467,6 +486,9 @@ public class RunTests
         player.transform.position = new Vector3(50, 0, 0);
         Play.Do("wait 3.1");
         Assert.Equal(Vector3.zero, cam.localPosition);
+        player.transform.position = Vector3.zero;
+        Play.Do("wait 1.5");
+        Assert.NotEqual(Vector3.zero, cam.localPosition);
     }
 
     [Fact]
