@@ -10,6 +10,15 @@ public class RunTests
     static GameObject Spawn(GameObject prefab, Component near, float dx, float dy) =>
         Object.Instantiate(prefab, near.transform.position + new Vector3(dx, dy, 0), Quaternion.identity);
 
+    /// <summary>Crashes the car, then gives the speed of the prefab spawned beside it a moment later.</summary>
+    static float SpeedOnceTheCarIsGone(GameObject prefab, CarMovement car)
+    {
+        Play.Hit("NewTarget", car);
+        var late = Spawn(prefab, car, 10, 0).GetComponent<Rigidbody2D>();
+        Play.Do("wait 0.1");
+        return late.velocity.magnitude;
+    }
+
     [Fact]
     public void J16_TheChosenUpgradedCarStandsFrozenUntilStartButton()
     {
@@ -340,10 +349,7 @@ public class RunTests
         Assert.Equal(0, spawner.CarsInScene);
         Play.Do("wait 1");
         Assert.True(Play.Shown("Explosion(Clone)"));
-        Play.Hit("NewTarget", car);
-        var late = Spawn(Game.EnemyCar, car, 8, 8).GetComponent<Rigidbody2D>();
-        Play.Do("wait 0.1");
-        Assert.True(late.velocity.magnitude > 0);
+        Assert.True(SpeedOnceTheCarIsGone(Game.EnemyCar, car) > 0);
     }
 
     [Fact]
@@ -361,10 +367,7 @@ public class RunTests
         Play.Do("wait 0.05");
         Assert.Equal(1, Play.Manager.bonus);
         Assert.Equal(1, Play.Find<TheSpawner>("Spawns").CarsInScene);
-        Play.Hit("NewTarget", car);
-        var late = Spawn(Game.Missile, car, 10, 0).GetComponent<Rigidbody2D>();
-        Play.Do("wait 0.05");
-        Assert.Equal(5, late.velocity.magnitude, 3);
+        Assert.Equal(5, SpeedOnceTheCarIsGone(Game.Missile, car), 3);
     }
 
     [Fact]
@@ -380,10 +383,7 @@ public class RunTests
         Spawn(Game.EnemyCar, other.transform, 0, 0);
         Play.Do("wait 0.05");
         Assert.Equal(1, Play.Manager.bonus);
-        Play.Hit("NewTarget", car);
-        var late = Spawn(Game.Rocket, car, 20, 0).GetComponent<Rigidbody2D>();
-        Play.Do("wait 0.05");
-        Assert.Equal(9, late.velocity.magnitude, 3);
+        Assert.Equal(9, SpeedOnceTheCarIsGone(Game.Rocket, car), 3);
     }
 
     [Fact]
