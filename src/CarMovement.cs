@@ -38,15 +38,15 @@ public class CarMovement : MonoBehaviour
     public ParticleSystem[] Smoke;
     public GameObject ShieldObj;
     public GameObject Explosion;
-    public AudioSource CarCound;
+    public AudioSource CarSound;
 
-    private const float lowPtich = 0.2f;
+    private const float lowPitch = 0.2f;
     private const float highPitch = 1f;
     private const float reductionFactor = 0.1f;
     // Start is called before the first frame update
     void Start()
     {
-        CarCound = GetComponent<AudioSource>();
+        CarSound = GetComponent<AudioSource>();
         // Power-up counts persist between sessions in PlayerPrefs and are written back each time
         // one is used.
         ShieldCount = PlayerPrefs.GetInt("ShieldPU", 0);
@@ -110,7 +110,7 @@ public class CarMovement : MonoBehaviour
         // re-checks fuel after 2 s, so picking up fuel in that window cancels the death.
         if (currentFuel < 0) { StartCoroutine(FuelOverWait()); }
 
-        float Accelerate = Controller.value;
+        float SteeringInput = Controller.value;
         float move = 1f;
 
         // Forward thrust is constant along -transform.up. The slider only steers.
@@ -126,20 +126,20 @@ public class CarMovement : MonoBehaviour
             {
                 // Turning scales with speed over MaxSpeed, so a car standing still cannot turn. If
                 // MaxSpeed is 0, this divides by zero.
-                rb.rotation += Accelerate * steering * (rb.velocity.magnitude / MaxSpeed);
+                rb.rotation += SteeringInput * steering * (rb.velocity.magnitude / MaxSpeed);
             }
             else
             {
-                rb.rotation -= Accelerate * steering * (rb.velocity.magnitude / MaxSpeed);
+                rb.rotation -= SteeringInput * steering * (rb.velocity.magnitude / MaxSpeed);
             }
         }
 
         // Sideways velocity doubled and pushed back along local right, which damps the sideways
         // drift.
-        float ForwardVelocity = Vector2.Dot(rb.velocity, rb.GetRelativeVector(Vector2.left)) * 2;
-        Vector2 RigthForce = Vector2.right * ForwardVelocity;
-        Debug.DrawLine(rb.position, rb.GetRelativePoint(RigthForce), Color.green);
-        rb.AddForce(rb.GetRelativeVector(RigthForce));
+        float SidewaysVelocity = Vector2.Dot(rb.velocity, rb.GetRelativeVector(Vector2.left)) * 2;
+        Vector2 RightForce = Vector2.right * SidewaysVelocity;
+        Debug.DrawLine(rb.position, rb.GetRelativePoint(RightForce), Color.green);
+        rb.AddForce(rb.GetRelativeVector(RightForce));
 
         currentSpeed = rb.velocity.magnitude;
         if (DirFacing > -7 && acc > 2)
@@ -160,7 +160,7 @@ public class CarMovement : MonoBehaviour
         float Reduced = Mathf.Abs(nor * reductionFactor);
         // Pitch is speed × 0.1, clamped to 0.2–1, e.g. speed 5 gives 0.5 and anything from 10 up
         // gives 1.
-        CarCound.pitch = Mathf.Clamp(Reduced, lowPtich, 1f);
+        CarSound.pitch = Mathf.Clamp(Reduced, lowPitch, 1f);
 
     }
 
@@ -222,9 +222,9 @@ public class CarMovement : MonoBehaviour
         else
         {
             gameManager.Audio.PlayOneShot(gameManager.Boom);
-            GameObject explostion = Instantiate(Explosion, transform.position, Quaternion.identity);
+            GameObject explosion = Instantiate(Explosion, transform.position, Quaternion.identity);
             // The explosion object is removed 0.4 s before the end of its first clip.
-            Destroy(explostion, explostion.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length - 0.4f);
+            Destroy(explosion, explosion.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length - 0.4f);
             gameManager.PlayerDead();
             gameObject.SetActive(false);
         }
@@ -279,8 +279,8 @@ public class CarMovement : MonoBehaviour
         if (Col.gameObject.tag == "Ground")
         {
             EZCameraShake.CameraShaker.Instance.ShakeOnce(4.0f, 4f, reductionFactor, 1.0f);
-            GameObject explostion = Instantiate(Explosion, transform.position, transform.rotation);
-            Destroy(explostion, explostion.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
+            GameObject explosion = Instantiate(Explosion, transform.position, transform.rotation);
+            Destroy(explosion, explosion.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
             gameManager.PlayerDead();
             gameObject.SetActive(false);
         }

@@ -56,10 +56,10 @@ public class EnemyCarMovement : MonoBehaviour
             }
         }
 
-        float ForwardVelocity = Vector2.Dot(rb.velocity, rb.GetRelativeVector(Vector2.left)) * 2;
-        Vector2 RigthForce = Vector2.right * ForwardVelocity;
-        Debug.DrawLine(rb.position, rb.GetRelativePoint(RigthForce), Color.green);
-        rb.AddForce(rb.GetRelativeVector(RigthForce));
+        float SidewaysVelocity = Vector2.Dot(rb.velocity, rb.GetRelativeVector(Vector2.left)) * 2;
+        Vector2 RightForce = Vector2.right * SidewaysVelocity;
+        Debug.DrawLine(rb.position, rb.GetRelativePoint(RightForce), Color.green);
+        rb.AddForce(rb.GetRelativeVector(RightForce));
         currentSpeed = rb.velocity.magnitude;
         
 
@@ -71,9 +71,9 @@ public class EnemyCarMovement : MonoBehaviour
     {
         // Any collision, including one with another enemy, explodes and removes this car.
         EZCameraShake.CameraShaker.Instance.ShakeOnce(4.0f, 3f, 0.1f, 1.0f);
-        GameObject explostion = Instantiate(ExplosionEffect, Col.collider.transform.position, Quaternion.identity);
+        GameObject explosion = Instantiate(ExplosionEffect, Col.collider.transform.position, Quaternion.identity);
         gameManager.Audio.PlayOneShot(gameManager.Boom);
-        Destroy(explostion, explostion.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length - 0.4f);
+        Destroy(explosion, explosion.GetComponent<Animator>().GetCurrentAnimatorClipInfo(0)[0].clip.length - 0.4f);
 
         // Only logs the bonus. Unlike EnemyMovement, it does not increase it.
         if (Col.gameObject.tag != "Player" && target.activeInHierarchy) 

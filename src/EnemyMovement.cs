@@ -59,9 +59,9 @@ public class EnemyMovement : MonoBehaviour
         if (Col.gameObject.tag != "NewTarget")
         {
             EZCameraShake.CameraShaker.Instance.ShakeOnce(4.0f, 3f, 0.1f, 1.0f);
-            GameObject explostion = Instantiate(ExplosionEffect, Col.collider.transform.position, Quaternion.identity);
+            GameObject explosion = Instantiate(ExplosionEffect, Col.collider.transform.position, Quaternion.identity);
             gameManager.Audio.PlayOneShot(gameManager.Boom);
-            Destroy(explostion, explostion.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
+            Destroy(explosion, explosion.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
         }
         
         // A bonus is awarded only when an enemy is destroyed by something other than the player or

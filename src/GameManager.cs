@@ -77,17 +77,17 @@ public class GameManager : MonoBehaviour {
     void Awake() {
         // "CarSelected" is 1-based (default 1), so it is decremented to index Player; a stored 0
         // or a value above Player.Length throws here.
-        int carsSelected = PlayerPrefs.GetInt("CarSelected", 1);
-        carsSelected--;
-        Instantiate(Player[carsSelected], Vector3.zero, Quaternion.Euler(0, 0, 180));
+        int carSelected = PlayerPrefs.GetInt("CarSelected", 1);
+        carSelected--;
+        Instantiate(Player[carSelected], Vector3.zero, Quaternion.Euler(0, 0, 180));
         // Finds the spawned clone by tag, so only one object may carry the "Player" tag when this
         // runs.
         currentPlayer = GameObject.FindGameObjectWithTag("Player");
-        currentPlayer.gameObject.GetComponent<CarMovement>().MaxSpeed = PlayerPrefs.GetFloat(Player[carsSelected].gameObject.name,Player[carsSelected].GetComponent<CarMovement>().MaxSpeed);
+        currentPlayer.gameObject.GetComponent<CarMovement>().MaxSpeed = PlayerPrefs.GetFloat(Player[carSelected].gameObject.name,Player[carSelected].GetComponent<CarMovement>().MaxSpeed);
         // acc reads the same key as MaxSpeed and falls back to the prefab's MaxSpeed, so both
         // always start equal.
-        currentPlayer.gameObject.GetComponent<CarMovement>().acc = PlayerPrefs.GetFloat(Player[carsSelected].gameObject.name, Player[carsSelected].GetComponent<CarMovement>().MaxSpeed);
-        currentPlayer.gameObject.GetComponent<CarMovement>().MaxFuel = PlayerPrefs.GetFloat(Player[carsSelected].gameObject.name+"fuel", Player[carsSelected].GetComponent<CarMovement>().MaxFuel);
+        currentPlayer.gameObject.GetComponent<CarMovement>().acc = PlayerPrefs.GetFloat(Player[carSelected].gameObject.name, Player[carSelected].GetComponent<CarMovement>().MaxSpeed);
+        currentPlayer.gameObject.GetComponent<CarMovement>().MaxFuel = PlayerPrefs.GetFloat(Player[carSelected].gameObject.name+"fuel", Player[carSelected].GetComponent<CarMovement>().MaxFuel);
 
         ReadyPanel.SetActive(true);
         PausePanel.SetActive(false);
@@ -234,7 +234,7 @@ public class GameManager : MonoBehaviour {
         // playing the click.
         if(Time.timeScale == 0)
         {
-            currentPlayer.GetComponent<CarMovement>().CarCound.Play();
+            currentPlayer.GetComponent<CarMovement>().CarSound.Play();
             Time.timeScale = 1;
             PausePanel.SetActive(false);
         }
@@ -242,7 +242,7 @@ public class GameManager : MonoBehaviour {
         {
             PausePanel.SetActive(true);
             Time.timeScale = 0;
-            currentPlayer.GetComponent<CarMovement>().CarCound.Pause();
+            currentPlayer.GetComponent<CarMovement>().CarSound.Pause();
         }
     }
     public void boost()
@@ -263,10 +263,10 @@ public class GameManager : MonoBehaviour {
     /// <summary>
     /// Enables or disables the shield button and tints it ButtonsColor while disabled.
     /// </summary>
-    public void ShieldDeActivator(bool Bool)
+    public void ShieldDeActivator(bool Active)
     {
-        ShieldButton.GetComponent<Button>().interactable = Bool;
-        if (Bool == true)
+        ShieldButton.GetComponent<Button>().interactable = Active;
+        if (Active == true)
         {
             ShieldButton.GetComponent<Image>().color = Color.white;
         }
@@ -275,10 +275,10 @@ public class GameManager : MonoBehaviour {
             ShieldButton.GetComponent<Image>().color = ButtonsColor;
         }
     }
-    public void CoinsActivator(bool Bool)
+    public void CoinsActivator(bool Active)
     {
-        CoinsMultButton.GetComponent<Button>().interactable = Bool;
-        if(Bool == true)
+        CoinsMultButton.GetComponent<Button>().interactable = Active;
+        if(Active == true)
         {
             CoinsMultButton.GetComponent<Image>().color = Color.white;
         }
@@ -287,10 +287,10 @@ public class GameManager : MonoBehaviour {
             CoinsMultButton.GetComponent<Image>().color = ButtonsColor;
         } 
     }
-    public void BoostActivator(bool Bool)
+    public void BoostActivator(bool Active)
     {
-        BoostButton.GetComponent<Button>().interactable = Bool;
-        if (Bool == true)
+        BoostButton.GetComponent<Button>().interactable = Active;
+        if (Active == true)
         {
             BoostButton.GetComponent<Image>().color = Color.white;
         }

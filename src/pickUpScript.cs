@@ -51,12 +51,11 @@ public class pickUpScript : MonoBehaviour {
     void SpawnPickUp()
     {
         //Get a random position in the play area
-        float randomLeft = Random.Range(-22f, 22);
-        // Despite the names, these are x and y, each in [-22, 22).
-        float randomRight = Random.Range(-22f, 22);
+        float randomX = Random.Range(-22f, 22);
+        float randomY = Random.Range(-22f, 22);
 
         //The position in a x,y format
-        pos = new Vector3(randomLeft, randomRight, 0);
+        pos = new Vector3(randomX, randomY, 0);
 
         //Spawns the gameobject to this pos
         Instantiate(Pickup, pos, Quaternion.identity);
@@ -66,11 +65,11 @@ public class pickUpScript : MonoBehaviour {
     void SpawnFuel()
     {
         //Get a random position in the play area
-        float randomLeft = Random.Range(-22f, 22);
-        float randomRight = Random.Range(-22f, 22);
+        float randomX = Random.Range(-22f, 22);
+        float randomY = Random.Range(-22f, 22);
 
         //The position in a x,y format
-        pos = new Vector3(randomLeft, randomRight, 0);
+        pos = new Vector3(randomX, randomY, 0);
 
         //Spawns the gameobject to this pos
         Instantiate(FuelPU, pos, Quaternion.identity);

@@ -81,13 +81,13 @@ public class RunTests
         CarMovement car = Play.Run("wait 1", "click PauseButton");
         Vector3 at = car.transform.position;
         Assert.True(Play.Shown("PausePanel"));
-        Assert.False(car.CarCound.isPlaying);
+        Assert.False(car.CarSound.isPlaying);
         Play.Do("wait 1", "key Escape");
         Assert.Equal(at, car.transform.position);
         Assert.True(Play.Shown("PausePanel"));
         Play.Do("click Resume", "wait 0.5");
         Assert.False(Play.Shown("PausePanel"));
-        Assert.True(car.CarCound.isPlaying);
+        Assert.True(car.CarSound.isPlaying);
         Assert.NotEqual(at, car.transform.position);
         Play.Do("key Escape");
         Assert.True(Play.Shown("PausePanel"));
@@ -109,7 +109,7 @@ public class RunTests
         Play.Do("press Right", "release Controller");
         Assert.Equal(0, controller.value);
         Assert.True(car.Smoke[0].isPlaying);
-        Assert.Equal(Mathf.Clamp(body.velocity.magnitude * 0.1f, 0.2f, 1), car.CarCound.pitch, 1);
+        Assert.Equal(Mathf.Clamp(body.velocity.magnitude * 0.1f, 0.2f, 1), car.CarSound.pitch, 1);
     }
 
     [Fact]
