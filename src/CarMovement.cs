@@ -111,10 +111,9 @@ public class CarMovement : MonoBehaviour
         if (currentFuel < 0) { StartCoroutine(FuelOverWait()); }
 
         float SteeringInput = Controller.value;
-        float move = 1f;
 
         // Forward thrust is constant along -transform.up. The slider only steers.
-        rb.AddForce(transform.up * (move * -acc));
+        rb.AddForce(transform.up * -acc);
 
         // Speed along the car's local up axis; its sign tells whether the car is moving forward or
         // backward.
@@ -156,11 +155,9 @@ public class CarMovement : MonoBehaviour
                 if (Smoke[i].isPlaying) { Smoke[i].Stop(); }
             }        
         }
-        float nor = Mathf.Abs(rb.velocity.magnitude);
-        float Reduced = Mathf.Abs(nor * reductionFactor);
         // Pitch is speed × 0.1, clamped to 0.2–1, e.g. speed 5 gives 0.5 and anything from 10 up
         // gives 1.
-        CarSound.pitch = Mathf.Clamp(Reduced, lowPitch, 1f);
+        CarSound.pitch = Mathf.Clamp(rb.velocity.magnitude * reductionFactor, lowPitch, 1f);
 
     }
 

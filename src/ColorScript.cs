@@ -28,11 +28,11 @@ public class ColorScript : MonoBehaviour
     void Start()
     {
         ColHolderRef = GameObject.FindGameObjectWithTag("ColorHolder");
-        CarImage.GetComponent<Image>().sprite = CarModel.GetComponent<SpriteRenderer>().sprite;
+        CarImage.sprite = CarModel.GetComponent<SpriteRenderer>().sprite;
         // Stored stats are keyed by the car object's name (plus "fuel"), falling back to the
         // prefab's CarMovement values.
-        Speed = PlayerPrefs.GetFloat(CarModel.gameObject.name, CarModel.GetComponent<CarMovement>().MaxSpeed);
-        fuel = PlayerPrefs.GetFloat(CarModel.gameObject.name + "fuel", CarModel.GetComponent<CarMovement>().MaxFuel);
+        Speed = PlayerPrefs.GetFloat(CarModel.name, CarModel.GetComponent<CarMovement>().MaxSpeed);
+        fuel = PlayerPrefs.GetFloat(CarModel.name + "fuel", CarModel.GetComponent<CarMovement>().MaxFuel);
 
 
         SpeedSlider.maxValue = MaxSpeed;
@@ -55,7 +55,7 @@ public class ColorScript : MonoBehaviour
         // reloaded.
         ColorCode = 0;
 
-        CarImage.GetComponent<Image>().sprite = colors[0];
+        CarImage.sprite = colors[0];
         CarModel.GetComponent<SpriteRenderer>().sprite = colors[0];
     }
 
@@ -63,7 +63,7 @@ public class ColorScript : MonoBehaviour
     {
         InstMenu.Audio.PlayOneShot(InstMenu.Click);
         ColorCode = 1;
-        CarImage.GetComponent<Image>().sprite = colors[1];
+        CarImage.sprite = colors[1];
         CarModel.GetComponent<SpriteRenderer>().sprite = colors[1];
     }
 
@@ -71,7 +71,7 @@ public class ColorScript : MonoBehaviour
     {
         InstMenu.Audio.PlayOneShot(InstMenu.Click);
         ColorCode = 2;
-        CarImage.GetComponent<Image>().sprite = colors[2];
+        CarImage.sprite = colors[2];
         CarModel.GetComponent<SpriteRenderer>().sprite = colors[2];
     }
 }

@@ -29,14 +29,13 @@ public class EnemyCarMovement : MonoBehaviour
 
     void FixedUpdate()
     {
-        float move = 1;
         Vector2 dif = (Vector2)transform.position - (Vector2)target.transform.position;
         dif.Normalize();
         // The sign of the cross product picks the turn direction toward the target; its size
         // scales the turn rate.
         float amount = Vector3.Cross(dif, -transform.up).z;
         rb.angularVelocity = rot * amount;
-        rb.AddForce(transform.up * (move * -acc));
+        rb.AddForce(transform.up * -acc);
 
         float DirFacing = Vector2.Dot(rb.velocity, rb.GetRelativeVector(Vector2.up));
         

@@ -83,11 +83,11 @@ public class GameManager : MonoBehaviour {
         // Finds the spawned clone by tag, so only one object may carry the "Player" tag when this
         // runs.
         currentPlayer = GameObject.FindGameObjectWithTag("Player");
-        currentPlayer.gameObject.GetComponent<CarMovement>().MaxSpeed = PlayerPrefs.GetFloat(Player[carSelected].gameObject.name,Player[carSelected].GetComponent<CarMovement>().MaxSpeed);
+        currentPlayer.GetComponent<CarMovement>().MaxSpeed = PlayerPrefs.GetFloat(Player[carSelected].name,Player[carSelected].GetComponent<CarMovement>().MaxSpeed);
         // acc reads the same key as MaxSpeed and falls back to the prefab's MaxSpeed, so both
         // always start equal.
-        currentPlayer.gameObject.GetComponent<CarMovement>().acc = PlayerPrefs.GetFloat(Player[carSelected].gameObject.name, Player[carSelected].GetComponent<CarMovement>().MaxSpeed);
-        currentPlayer.gameObject.GetComponent<CarMovement>().MaxFuel = PlayerPrefs.GetFloat(Player[carSelected].gameObject.name+"fuel", Player[carSelected].GetComponent<CarMovement>().MaxFuel);
+        currentPlayer.GetComponent<CarMovement>().acc = PlayerPrefs.GetFloat(Player[carSelected].name, Player[carSelected].GetComponent<CarMovement>().MaxSpeed);
+        currentPlayer.GetComponent<CarMovement>().MaxFuel = PlayerPrefs.GetFloat(Player[carSelected].name+"fuel", Player[carSelected].GetComponent<CarMovement>().MaxFuel);
 
         ReadyPanel.SetActive(true);
         PausePanel.SetActive(false);
@@ -162,7 +162,7 @@ public class GameManager : MonoBehaviour {
         }
 
         TimerText.text = "" + mins + ":" + secs.ToString("D");
-        ScoreText.text = "" + Score.ToString("D"); 
+        ScoreText.text = Score.ToString("D"); 
         ShieldCount.text = currentPlayer.GetComponent<CarMovement>().ShieldCount.ToString();
         CoinsMultCount.text = currentPlayer.GetComponent<CarMovement>().MultiplierCount.ToString();
         BoosterCount.text = currentPlayer.GetComponent<CarMovement>().BoosterCount.ToString();
@@ -175,7 +175,7 @@ public class GameManager : MonoBehaviour {
         AdsManager.isAdReady();
         for (int index = 0; index < AfterGameOver.Length; index++)
         {
-            AfterGameOver[index].gameObject.SetActive(false);
+            AfterGameOver[index].SetActive(false);
         }
 
         // Reads, adds and writes back, so coins from every run accumulate; Score here is the coin

@@ -56,7 +56,7 @@ public class StartMenuManager : MonoBehaviour
     {
         Audio.PlayOneShot(Click);
 
-        BgAudio.Instance.gameObject.GetComponent<AudioSource>().volume = inGameVolume;
+        BgAudio.Instance.GetComponent<AudioSource>().volume = inGameVolume;
         SceneManager.LoadScene("Main");
     }
 
@@ -97,11 +97,11 @@ public class StartMenuManager : MonoBehaviour
         // MusicOnOff tracks the playing state: true pauses, false resumes, then the flag flips.
         if (MusicOnOff == true)
         {
-            BgAudio.Instance.gameObject.GetComponent<AudioSource>().Pause();
+            BgAudio.Instance.GetComponent<AudioSource>().Pause();
         }
         else if (MusicOnOff == false)
         {
-            BgAudio.Instance.gameObject.GetComponent<AudioSource>().Play();
+            BgAudio.Instance.GetComponent<AudioSource>().Play();
         }
         MusicOnOff = !MusicOnOff;
     }

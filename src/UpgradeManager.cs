@@ -21,8 +21,8 @@ public class UpgradeManager : MonoBehaviour
 	{
 
 
-		Speed = PlayerPrefs.GetFloat("" + model.gameObject.name, model.GetComponent<CarMovement>().MaxSpeed);
-		Fuel = PlayerPrefs.GetFloat("" + model.gameObject.name + "fuel", model.GetComponent<CarMovement>().MaxFuel);
+		Speed = PlayerPrefs.GetFloat(model.name, model.GetComponent<CarMovement>().MaxSpeed);
+		Fuel = PlayerPrefs.GetFloat(model.name + "fuel", model.GetComponent<CarMovement>().MaxFuel);
 
 		// Slider counts half-unit steps: with lowSpeed 10, maxSpeed 15, Speed 12, the max is 10
 		// steps and the slider reads 4/10.
@@ -50,8 +50,8 @@ public class UpgradeManager : MonoBehaviour
 		{
 			// The P key deletes this car's saved speed and fuel, so the next load falls back to
 			// the CarMovement defaults.
-			PlayerPrefs.DeleteKey("" + model.gameObject.name);
-			PlayerPrefs.DeleteKey("" + model.gameObject.name + "fuel");
+			PlayerPrefs.DeleteKey(model.name);
+			PlayerPrefs.DeleteKey(model.name + "fuel");
 		}
 		if (Input.GetKeyDown(KeyCode.Escape))
 		{
@@ -74,10 +74,10 @@ public class UpgradeManager : MonoBehaviour
 				// The field and the stored value are each raised by 0.5 separately; the stored
 				// value is read back from PlayerPrefs rather than copied from Speed.
 				Speed += .5f;
-				var change = PlayerPrefs.GetFloat("" + model.gameObject.name, model.GetComponent<CarMovement>().MaxSpeed);
+				var change = PlayerPrefs.GetFloat(model.name, model.GetComponent<CarMovement>().MaxSpeed);
 				change += .5f;
-				PlayerPrefs.SetFloat("" + model.gameObject.name, change);
-				Debug.Log(PlayerPrefs.GetFloat("" + model.gameObject.name, model.GetComponent<CarMovement>().MaxSpeed));
+				PlayerPrefs.SetFloat(model.name, change);
+				Debug.Log(PlayerPrefs.GetFloat(model.name, model.GetComponent<CarMovement>().MaxSpeed));
 			}
 			else
 			{
@@ -111,10 +111,10 @@ public class UpgradeManager : MonoBehaviour
 				// Fuel rises by 1 per purchase while CalFuel counts 0.5 units per step, so each
 				// purchase moves the slider by 2.
 				Fuel++;
-				var change = PlayerPrefs.GetFloat("" + model.gameObject.name + "fuel", model.GetComponent<CarMovement>().MaxFuel);
+				var change = PlayerPrefs.GetFloat(model.name + "fuel", model.GetComponent<CarMovement>().MaxFuel);
 				change++;
-				PlayerPrefs.SetFloat("" + model.gameObject.name + "fuel", change);
-				Debug.Log(PlayerPrefs.GetFloat("" + model.gameObject.name + "fuel", model.GetComponent<CarMovement>().MaxFuel));
+				PlayerPrefs.SetFloat(model.name + "fuel", change);
+				Debug.Log(PlayerPrefs.GetFloat(model.name + "fuel", model.GetComponent<CarMovement>().MaxFuel));
 			}
 			else
 			{

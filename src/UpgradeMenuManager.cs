@@ -36,11 +36,11 @@ public class UpgradeMenuManager : MonoBehaviour
 			// The panel of the chosen car is shown first, and Left and Right page on from it.
 			if (Index - 1 == i)
 			{
-				Panels[i].gameObject.SetActive(true);
+				Panels[i].SetActive(true);
 			}
 			else
 			{
-				Panels[i].gameObject.SetActive(false);
+				Panels[i].SetActive(false);
 			}
 		}
 
@@ -87,11 +87,11 @@ public class UpgradeMenuManager : MonoBehaviour
 			// Index is 1-based and clamped to 1..Panels.Length, so exactly one panel stays active.
 			if (Index - 1 == i)
 			{
-				Panels[i].gameObject.SetActive(true);
+				Panels[i].SetActive(true);
 			}
 			else
 			{
-				Panels[i].gameObject.SetActive(false);
+				Panels[i].SetActive(false);
 			}
 		}
 	}
@@ -110,11 +110,11 @@ public class UpgradeMenuManager : MonoBehaviour
 
 			if (Index - 1 == i)
 			{
-				Panels[i].gameObject.SetActive(true);
+				Panels[i].SetActive(true);
 			}
 			else
 			{
-				Panels[i].gameObject.SetActive(false);
+				Panels[i].SetActive(false);
 			}
 		}
 	}

@@ -3,7 +3,7 @@ namespace EZCameraShake
 	/// <summary>
 	/// States of one camera shake over its life.
 	/// </summary>
-	public enum CameraShakeState : int
+	public enum CameraShakeState
 	{
 		FadingIn,
 		FadingOut,
