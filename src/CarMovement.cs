@@ -157,7 +157,7 @@ public class CarMovement : MonoBehaviour
         }
         // Pitch is speed × 0.1, clamped to 0.2–1, e.g. speed 5 gives 0.5 and anything from 10 up
         // gives 1.
-        CarSound.pitch = Mathf.Clamp(rb.velocity.magnitude * reductionFactor, lowPitch, 1f);
+        CarSound.pitch = Mathf.Clamp(rb.velocity.magnitude * reductionFactor, lowPitch, highPitch);
 
     }
 
@@ -189,7 +189,7 @@ public class CarMovement : MonoBehaviour
     {
         
         // Every collision shakes the camera, whatever was hit.
-        EZCameraShake.CameraShaker.Instance.ShakeOnce(4.0f, 4f, reductionFactor, 1.0f);
+        EZCameraShake.CameraShaker.Instance.ShakeOnce(4.0f, 4f, 0.1f, 1.0f);
 
 
         if (Col.gameObject.tag == "Enemy" )
@@ -275,7 +275,7 @@ public class CarMovement : MonoBehaviour
     {
         if (Col.gameObject.tag == "Ground")
         {
-            EZCameraShake.CameraShaker.Instance.ShakeOnce(4.0f, 4f, reductionFactor, 1.0f);
+            EZCameraShake.CameraShaker.Instance.ShakeOnce(4.0f, 4f, 0.1f, 1.0f);
             GameObject explosion = Instantiate(Explosion, transform.position, transform.rotation);
             Destroy(explosion, explosion.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).length);
             gameManager.PlayerDead();
